@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Steers toward the player, or sideways toward target[0]/target[1] when direction flags report
-/// blocked sides; only runs while the game state is Play.
+/// blocked sides; only runs while the game state is run.
 /// </summary>
 public class NPCAI : MonoBehaviour {
 	
@@ -25,7 +25,7 @@ public class NPCAI : MonoBehaviour {
 	private Quaternion rotate;
 	void Update () {
 		
-		if (UIManager.gameState != UIManager.GameState.Play) return;
+		if (UIManager.gameState != UIManager.GameState.run) return;
 		
 		ChangeDirection();
 		switch(npcMovement){

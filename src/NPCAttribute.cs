@@ -1,5 +1,12 @@
 using UnityEngine;
 
+[System.Serializable]
+public struct NPCID
+{
+	public int[] NpcBlood;
+	public int[] NpcDamage;
+}
+
 public class NPCAttribute : MonoBehaviour
 {
 	/// <summary>

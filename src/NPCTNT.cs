@@ -23,8 +23,8 @@ public class NPCTNT : NPC {
 	public override void DistanceAndPlayer(){
 		base.DistanceAndPlayer();
 		
-		// Strictly inside stopDistance, so standing exactly at it keeps walking.
-		if(npcDis < stopDistance)
+		// At or inside stopDistance, where NPCAI stops it.
+		if(npcDis <= stopDistance)
 		{
 			mAnima.Play("stop");
 			if(UIManager.SoundVulome > 0.0f){
@@ -40,7 +40,7 @@ public class NPCTNT : NPC {
 	
 	public override void Update(){
 		base.Update();
-		if(UIManager.gameState != UIManager.GameState.Play)
+		if(UIManager.gameState != UIManager.GameState.run)
 		{ 
 			if(audioSou.isPlaying) audioSou.Pause(); 
 			return;  

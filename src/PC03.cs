@@ -2,12 +2,12 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Player tank. Only in the Game state it animates, aims the turret, fires, and toggles the shield
+/// Player tank. Only in the run state it animates, aims the turret, fires, and toggles the shield
 /// and magnet visuals.
 /// </summary>
 public class PC03 : MonoBehaviour
 {
-	public TankMovementMotor movement;
+	public MovementMotor movement;
 	public Transform weapons;
 	public AudioClip bulletClip;
 	private Transform _thisTransform;
@@ -46,7 +46,7 @@ public class PC03 : MonoBehaviour
 	}
 	void Update()
 	{
-		if(UIManager.gameState == UIManager.State.Game)
+		if(UIManager.gameState == UIManager.GameState.run)
 		{
 			PlayAnima();
 			AutoOrientation();
