@@ -37,6 +37,8 @@ namespace UnityEngine
 			set => localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
 		}
 		public void Translate(Vector3 translation) => position += rotation * translation;
+		public int childCount => children.Count;
+		public Transform GetChild(int index) => children[index];
 
 		internal void Detach()
 		{
