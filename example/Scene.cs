@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class Scene
 {
-	public GameObject uiRoot, player, loading, tnt, mine, giftBag;
+	public GameObject uiRoot, level, player, loading, tnt, mine, giftBag;
 	public PC03 tank;
 	public ObjectBuffer pools;
 
@@ -74,7 +74,7 @@ public class Scene
 		load.loadSprite = Make("Bar", s.loading).transform;
 		load.tip = Make("Tip", s.loading).AddComponent<UILabel>();
 
-		var level = Make("Level");
+		var level = s.level = Make("Level");
 		level.AddComponent<SDKInit>();
 		level.AddComponent<NPCAttribute>();
 		level.AddComponent<NPCList>();
