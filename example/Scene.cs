@@ -19,10 +19,16 @@ public class Scene
 		return go;
 	}
 
+	// The holder of one prefab's pooled copies.
+	public Transform Holder(int group, int index)
+	{
+		return pools.transform.GetChild(group).GetChild(index);
+	}
+
 	// Pooled objects of one prefab that are in use.
 	public int InUse(int group, int index)
 	{
-		Transform holder = pools.transform.GetChild(group).GetChild(index);
+		Transform holder = Holder(group, index);
 		int count = 0;
 		for (int i = 0; i < holder.childCount; i++) if (holder.GetChild(i).gameObject.active) count++;
 		return count;

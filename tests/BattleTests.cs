@@ -19,7 +19,7 @@ public class BattleTests : LevelTest
 
 	List<float> BulletYaws()
 	{
-		Transform holder = scene.pools.transform.GetChild(1).GetChild(2);
+		Transform holder = scene.Holder(1, 2);
 		var yaws = new List<float>();
 		for (int i = 0; i < holder.childCount; i++)
 			if (holder.GetChild(i).gameObject.active) yaws.Add(System.MathF.Round(holder.GetChild(i).rotation.eulerAngles.y));
@@ -111,7 +111,7 @@ public class BattleTests : LevelTest
 		NpcApplyDamage near = SpawnTNT(new Vector3(0, 0, 8)).damageScript, far = SpawnTNT(new Vector3(9, 0, -9)).damageScript;
 		Engine.Step(Frame);
 		scene.tank.Skill();
-		Assert.Equal(new Vector3(0, 5, 1), scene.pools.transform.GetChild(1).GetChild(10).GetChild(0).position);
+		Assert.Equal(new Vector3(0, 5, 1), scene.Holder(1, 10).GetChild(0).position);
 		Run(0.9f);
 		Assert.Equal(2160, near.curBlood);
 		Run(0.2f);
@@ -128,7 +128,7 @@ public class BattleTests : LevelTest
 		Engine.Step(Frame);
 		scene.player.transform.position = new Vector3(4, 0, 0);
 		scene.tank.Skill();
-		Assert.True(new Vector3(0, 9, 0) == scene.pools.transform.GetChild(1).GetChild(10).GetChild(0).position);
+		Assert.True(new Vector3(0, 9, 0) == scene.Holder(1, 10).GetChild(0).position);
 	}
 
 	[Fact]
@@ -138,7 +138,7 @@ public class BattleTests : LevelTest
 		Engine.Step(Frame);
 		scene.player.transform.position = new Vector3(1, 0, 1);
 		scene.tank.PutBomb();
-		Transform holder = scene.pools.transform.GetChild(1).GetChild(9);
+		Transform holder = scene.Holder(1, 9);
 		Assert.Equal(6, scene.InUse(1, 9));
 		for (int i = 0; i < 6; i++) Assert.Equal(1.5f, Vector3.Distance(holder.GetChild(i).position, scene.player.transform.position), 3);
 
