@@ -25,13 +25,14 @@ public class NpcApplyDamage : MonoBehaviour
 	public bool boss;
 	/// <summary>
 	/// A pooled enemy may be disabled mid-flash, which stops the flash coroutine, so the normal
-	/// material is restored here.
+	/// material and the flash latch are restored here.
 	/// </summary>
 	public void OnEnable() {
 		for (int i = 0; i < myRender.Length; i++) {
 			myRender[i].material=mat[0];
 		}
 		isShowBlood = false;
+		isFlash = false;
 	}
 	private void OnDestroy()
 	{

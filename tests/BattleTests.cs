@@ -280,6 +280,11 @@ public class BattleTests : LevelTest
 		damage.ApplyDamage(540);
 		Assert.False(tnt.gameObject.active);
 		Assert.True(bar == null);
+		// Killed mid-flash and reused from the pool, it still flashes on a hit.
+		SpawnTNT(new Vector3(0, 0, 50));
+		Assert.Same(tnt, SpawnTNT(new Vector3(0, 0, 5)));
+		damage.ApplyDamage(1);
+		Assert.Same(damage.mat[1], damage.myRender[0].material);
 	}
 
 	[Fact]
