@@ -18,6 +18,9 @@ public class NPCTNT : NPC {
 	public override void OnDisable(){
 		base.OnDisable();
 		audioSou.Pause();
+		// A TNT killed or pooled before it goes off keeps no pending warning or explosion.
+		CancelInvoke("TNTExplodeWait");
+		CancelInvoke("TNTExplode");
 	}
 	
 	public override void DistanceAndPlayer(){

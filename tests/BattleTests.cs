@@ -243,11 +243,13 @@ public class BattleTests : LevelTest
 	public void KilledTntBlastsOnlyAPlayerWithinOneUnit()
 	{
 		NPCTNT far = SpawnTNT(new Vector3(0, 0, 5)), near = SpawnTNT(new Vector3(0, 0, 1));
-		Engine.Step(Frame);
+		Run(0.6f);
 		far.damageScript.ApplyDamage(100);
 		Assert.False(far.gameObject.active);
 		Assert.Equal(100, PlayerManager.playerBlood);
+		// Killed after its warning, it does not go off again when its explosion was due.
 		near.damageScript.ApplyDamage(100);
+		Run(0.5f);
 		Assert.Equal(100 - 8 * 0.3f, PlayerManager.playerBlood, 3);
 	}
 
