@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 
 /// <summary>
 /// Firing and upgrade guide: lets play run briefly, then freezes it with both prompts shown.
@@ -8,7 +7,6 @@ using System.Collections.Generic;
 public class GuideFire : MonoBehaviour
 {
     public GameObject[] obj;
-    static Dictionary<string, int> bh;
     // Use this for initialization
     IEnumerator Start()
     {
