@@ -12,7 +12,7 @@ public class NPCBomb : Enemy {
 	
 	public override void Dead(){
 		ObjectBuffer.DestroyBufferObject(gameObject);
-		Instantiate(explosion, thisTransform.position + new Vector3(0,0,0), Quaternion.identity);
+		Instantiate(explosion, thisTransform.position, Quaternion.identity);
 	}
 	
 	void OnTriggerEnter(Collider other){

@@ -74,7 +74,7 @@ public class NPCTNT : NPC {
 			ObjectBuffer.InstantiateObject(4, 0, thisTransform.position, Quaternion.Euler(-90,0,0));
 		}
 		if(UIManager.gameQuality == UIManager.GameQuality.High){
-			ObjectBuffer.InstantiateObject(4, 1, thisTransform.position, Quaternion.Euler(0,0,0));
+			ObjectBuffer.InstantiateObject(4, 1, thisTransform.position, Quaternion.identity);
 		}
 		thisTransform.parent = null;
 
