@@ -116,11 +116,11 @@ public class NpcApplyDamage : MonoBehaviour
 			{
 				// Width is the health fraction times 50, for example 150 of 300 gives 25. The boss
 				// bar is twice as tall.
-				_bloodBar.localScale = new Vector3(((float)curBlood/(float)maxBlood)*50,10,1);
+				_bloodBar.localScale = new Vector3(((float)curBlood/maxBlood)*50,10,1);
 			}
 			else
 			{
-				_bloodBar.localScale = new Vector3(((float)curBlood/(float)maxBlood)*50,5,1);
+				_bloodBar.localScale = new Vector3(((float)curBlood/maxBlood)*50,5,1);
 			}
 		}
 				
