@@ -9,9 +9,9 @@ public class Reward : MonoBehaviour {
 		// Gold grows by 100 per ten waves: wave 0–9 gives 100, wave 25 gives 300.
 		numLabel[2].text = "x"+(((NPCManager.currentWaveNum/10)+1) *100).ToString();
 		PlayerManager.AddGold(((NPCManager.currentWaveNum/10)+1) *100);
-		numLabel[1].text = "x"+(1).ToString();
+		numLabel[1].text = "x1";
 		UIManager.SkillNum++;
-		numLabel[0].text = "x"+(1).ToString();
+		numLabel[0].text = "x1";
 		UIManager.BombNum++;
 		UIManager.SaveData();
 	}
