@@ -11,9 +11,8 @@ public class Loading : MonoBehaviour {
 	
 	void Start()
 	{
-		// Random.Range with ints excludes the upper bound, so 0..3 picks one of the four tips;
-		// adding a tip needs this bound raised.
-		tip.text = tipString[Random.Range(0,4)];
+		// Random.Range with ints excludes the upper bound, so this picks one of the tips.
+		tip.text = tipString[Random.Range(0,tipString.Length)];
 		StartCoroutine(Load ());
 	}	
 	
