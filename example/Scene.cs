@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -26,12 +27,17 @@ public class Scene
 	}
 
 	// Pooled objects of one prefab that are in use.
-	public int InUse(int group, int index)
+	public List<Transform> Used(int group, int index)
 	{
 		Transform holder = Holder(group, index);
-		int count = 0;
-		for (int i = 0; i < holder.childCount; i++) if (holder.GetChild(i).gameObject.active) count++;
-		return count;
+		var used = new List<Transform>();
+		for (int i = 0; i < holder.childCount; i++) if (holder.GetChild(i).gameObject.active) used.Add(holder.GetChild(i));
+		return used;
+	}
+
+	public int InUse(int group, int index)
+	{
+		return Used(group, index).Count;
 	}
 
 	static Buffer Pool(GameObject prefab, int size)

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -17,15 +16,6 @@ public class BattleTests : LevelTest
 		return target;
 	}
 
-	List<float> BulletYaws()
-	{
-		Transform holder = scene.Holder(1, 2);
-		var yaws = new List<float>();
-		for (int i = 0; i < holder.childCount; i++)
-			if (holder.GetChild(i).gameObject.active) yaws.Add(System.MathF.Round(holder.GetChild(i).rotation.eulerAngles.y));
-		return yaws;
-	}
-
 	[Fact]
 	public void TankAimsAndFiresBurstsAndMissilesAtItsTarget()
 	{
@@ -35,7 +25,7 @@ public class BattleTests : LevelTest
 		PlayerManager.playerTarget = Target(new Vector3(5, 0, 5));
 		Run(0.1f);
 		// One volley: three bullets a bullet point, at -10, 0 and +10 degrees from the turret's yaw.
-		Assert.Equal(new float[] { 35, 35, 45, 45, 55, 55 }, BulletYaws().OrderBy(y => y));
+		Assert.Equal(new float[] { 35, 35, 45, 45, 55, 55 }, scene.Used(1, 2).Select(b => System.MathF.Round(b.rotation.eulerAngles.y)).OrderBy(y => y));
 		Assert.Equal(1, scene.InUse(1, 11));
 		Assert.True(scene.tank.anima.IsPlaying("walk"));
 		Assert.True(scene.player.GetComponent<AudioSource>().isPlaying);
